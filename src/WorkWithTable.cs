@@ -178,7 +178,7 @@ namespace ZenleTra
             List<string>[] ListTermsIn = GetNecessaryTermsIn(terms.Find(x => x.name == synonim2), terms, relations);
 
             for (int i = 0; i < ListTermsIn[1].Count; i++)
-                neo4j.CreateLink(synonim1, ListTermsIn[1][i], ListTermsIn[2][i], toolStripStatusLabel);
+                neo4j.CreateLink(ListTermsIn[1][i], synonim1, ListTermsIn[2][i], toolStripStatusLabel);
 
             neo4j.DeleteAllLinksWithOneNode(synonim2, toolStripStatusLabel);
             neo4j.CreateLink(synonim1, synonim2, "Синонимы", toolStripStatusLabel);
