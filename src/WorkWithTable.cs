@@ -23,7 +23,7 @@ namespace ZenleTra
             table.Columns[4].HeaderText = "Направления связей";
             table.Columns[5].HeaderText = "Связанные понятия";
 
-            table.CellClick += MainTableClick;
+            table.CellMouseUp += MainTableClick;//under Mono CellClick comes before the click selects the cell
 
             List<AllTerms> terms = neo4j.FindAllTerms(toolStripStatusLabel);
             List<Relationship> relationship = neo4j.MassiveRelationships();
@@ -290,7 +290,7 @@ namespace ZenleTra
             return xElementsY.Min();
         }
 
-        private static void MainTableClick(object sender, DataGridViewCellEventArgs e)
+        private static void MainTableClick(object sender, EventArgs e)
         {
             DataGridView table = (DataGridView)sender;
             var currentRow = table.SelectedCells;

@@ -42,8 +42,8 @@ namespace ZenleTra.Tests
         static void Click(DataGridView table, string term)
         {
             table.CurrentCell = table[0, Row(table, term)];
-            typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(table, new object[] { new DataGridViewCellEventArgs(0, Row(table, term)) });
+            typeof(DataGridView).GetMethod("OnCellMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(table,
+                new object[] { new DataGridViewCellMouseEventArgs(0, Row(table, term), 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
         }
 
         static void Pick(Form1 form, string term)
