@@ -50,10 +50,11 @@ namespace ZenleTra
         //открытие документа
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string table = DocumentsPath() + "/The table of semantic fragments/" + comboBox1.Text + ".txt";
+            string folder = DocumentsPath();
+            string table = folder + "/The table of semantic fragments/" + comboBox1.Text + ".txt";
             if (!File.Exists(table))
                 File.WriteAllText(table, "");
-            Intron = GiveMeBlockStructureWithRemainElements.StartWorking(DocumentsPath() + "/Text documents/" + comboBox1.Text + ".txt", table, textBox1);
+            Intron = GiveMeBlockStructureWithRemainElements.StartWorking(folder + "/Text documents/" + comboBox1.Text + ".txt", table, textBox1);
             VladLibrary.Vlad.b1(listBox1, table);
         }
 

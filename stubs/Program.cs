@@ -78,8 +78,8 @@ namespace Neo4jStub
                         break;
                     case "CREATE":
                         Match pattern = Parse(text);
-                        if (pattern.Groups[5].Value != ">" || !pattern.Groups[4].Success)
-                            throw new Exception("Only a directed relationship with a type can be created: " + text);
+                        if (pattern.Groups[5].Value != ">" || pattern.Groups[4].Value == "")
+                            throw new Exception("Only a directed relationship with a name can be created: " + text);
                         foreach (Dictionary<string, object> row in rows)
                             Links.Add(new Link { Start = (int)row[pattern.Groups[1].Value], Type = pattern.Groups[4].Value.Replace("``", "`"), End = (int)row[pattern.Groups[6].Value] });
                         changed |= rows.Count > 0;
