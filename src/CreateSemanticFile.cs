@@ -53,11 +53,8 @@ namespace ZenleTra
             int index = position;
             for (int i = 0; i < Intron.GetLength(0); i++)
             {
-                // A title block (even row) ends on the first character of its SF and a separator
-                // block (odd row) starts on the last one. A position inside a block counts as the
-                // one after it.
-                int blockStart = Intron[i, 0] + i % 2;
-                index -= Math.Min(Intron[i, 1] - Intron[i, 0], Math.Max(0, position - blockStart));
+                // A position inside a block counts as the one after it.
+                index -= Math.Min(Intron[i, 1] - Intron[i, 0], Math.Max(0, position - Intron[i, 0]));
             }
             return index;
         }

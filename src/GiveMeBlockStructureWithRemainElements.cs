@@ -51,9 +51,9 @@ namespace ZenleTra
                 line = "\r\n" + edge + "\r\n\r\n";
                 // The separator goes after the end character, hence the +1.
                 text = text.Insert(System.Convert.ToInt32(SF[i, 1]) + 1 + j, line);
-                Intron[i * 2 + 1, 0] = System.Convert.ToInt32(SF[i, 1]) + j;
+                Intron[i * 2 + 1, 0] = System.Convert.ToInt32(SF[i, 1]) + 1 + j;
                 j += line.Length;
-                Intron[i * 2 + 1, 1] = System.Convert.ToInt32(SF[i, 1]) + j;
+                Intron[i * 2 + 1, 1] = System.Convert.ToInt32(SF[i, 1]) + 1 + j;
             }
             textbox.Text = text;
 

@@ -17,11 +17,10 @@ namespace VladLibrary
         /// <param name="Intron">positions of blocks on display, two rows for every SF</param>
         public static void focusirovka(int row, TextBox textBox, int[,] Intron)
         {
-            // The title block ends on the first character of the SF and the separator block
-            // starts on its last one.
+            // The SF lies between the end of its title block and the start of its separator block.
             int start = Intron[row * 2, 1];
             textBox.Focus();
-            textBox.Select(start, Intron[row * 2 + 1, 0] - start + 1);
+            textBox.Select(start, Intron[row * 2 + 1, 0] - start);
             textBox.ScrollToCaret();
         }
 
