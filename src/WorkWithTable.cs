@@ -164,6 +164,8 @@ namespace ZenleTra
             DataGridViewSelectedCellCollection MainSelected = MainTable.SelectedCells;
             string synonim1 = (string)MainSelected[0].Value;
             string synonim2 = (string)MinorTable[0, 0].Value;
+            if (synonim1 == synonim2)//the picked term itself is selected
+                return;
 
             List<AllTerms> terms = neo4j.FindAllTerms(toolStripStatusLabel);
             List<Relationship> relations = neo4j.MassiveRelationships();

@@ -111,6 +111,12 @@ namespace ZenleTra.Tests
             Assert.Equal(new[] { "Друг", "Пёс", "Собака", "Собака\tСинонимы\tПёс", "Собака\tЯвляется\tДруг", "Хозяин", "Хозяин\tЛюбит\tСобака" }, GraphFile());
             Assert.Contains("Собака|Пёс|---|Является|--->|Друг", Rows(form.dataGridView1));
             Assert.Equal(-1, Row(form.dataGridView1, "Пёс"));
+
+            // The picked term is still selected: it does not become its own synonym.
+            string[] graph = GraphFile();
+            Pick(form, "Собака");
+            form.button4.PerformClick();
+            Assert.Equal(graph, GraphFile());
             form.Close();
         }
 
