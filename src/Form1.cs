@@ -55,7 +55,7 @@ namespace ZenleTra
             if (!File.Exists(table))
                 File.WriteAllText(table, "");
             Intron = GiveMeBlockStructureWithRemainElements.StartWorking(folder + "/Text documents/" + comboBox1.Text + ".txt", table, textBox1);
-            VladLibrary.Vlad.b1(listBox1, table);
+            VladLibrary.Vlad.FillListOfSF(listBox1, table);
         }
 
         private void button1_Click(object sender, EventArgs e)

@@ -48,7 +48,7 @@ namespace ZenleTra
                 VladLibrary.Vlad.focusirovka(FocusAfterCreateSemanticFile.FindNewElementofSFT(DocumentsPath + "/The table of semantic fragments/" + language + ".txt"), textBox1, Intron);
 
             }
-            VladLibrary.Vlad.b1(listBox1, DocumentsPath + "/The table of semantic fragments/" + language + ".txt");
+            VladLibrary.Vlad.FillListOfSF(listBox1, DocumentsPath + "/The table of semantic fragments/" + language + ".txt");
             // If the fragment was not created, the caller's array comes back unchanged.
             return Intron;
         }

@@ -29,7 +29,7 @@ namespace VladLibrary
         /// </summary>
         /// <param name="listBox">list that seeing user</param>
         /// <param name="table">file adress of the table of semantic fragments</param>
-        public static void b1(ListBox listBox, string table)
+        public static void FillListOfSF(ListBox listBox, string table)
         {
             listBox.Items.Clear();
             if (!File.Exists(table))
