@@ -34,10 +34,10 @@ namespace ZenleTra
             foreach (AllTerms i in terms)
             {
                 List<string>[] ListTerms = GetNecessaryTermsOut(i, terms, relationship);
-                ListTerms = FullEmptyElements(ListTerms);
+                ListTerms = FillEmptyElements(ListTerms);
 
                 List<string>[] ListTermsIn = GetNecessaryTermsIn(i, terms, relationship);
-                ListTermsIn = FullEmptyElements(ListTermsIn);
+                ListTermsIn = FillEmptyElements(ListTermsIn);
 
                 if (ListTerms[0].Count != 0 || ListTermsIn[0].Count != 0)
                 {
@@ -81,9 +81,9 @@ namespace ZenleTra
                 MinorTable.Columns[4].HeaderText = "Направления связей";
                 MinorTable.Columns[5].HeaderText = "Связанные понятия";
                 MinorTable.RowCount = selected.Count / 6;
-                int xMinValue = MinValueArray(selected);
+                int minRow = MinRowIndex(selected);
                 foreach (DataGridViewCell i in selected)
-                    MinorTable[i.ColumnIndex, i.RowIndex - xMinValue].Value = i.Value;
+                    MinorTable[i.ColumnIndex, i.RowIndex - minRow].Value = i.Value;
             }
             catch
             {
@@ -118,7 +118,7 @@ namespace ZenleTra
                 {
                     if ((string)selected[0].Value == (string)MinorTable[0, 0].Value)
                     {
-                        GetMinorTable(MinorTable);
+                        ClearMinorTable(MinorTable);
                     }
                 }
                 GetMainTable(MainTable, neo4j, toolStripStatusLabel);
@@ -136,7 +136,7 @@ namespace ZenleTra
             {
                 if ((string)MinorTable[0, 0].Value == (string)row.Cells[0].Value || (string)MinorTable[0, 0].Value == (string)row.Cells[5].Value)
                 {
-                    GetMinorTable(MinorTable);
+                    ClearMinorTable(MinorTable);
                 }
             }
             WindowPosition((string)row.Cells[0].Value, MainTable, neo4j, toolStripStatusLabel);
@@ -153,7 +153,7 @@ namespace ZenleTra
             {
                 if ((string)MinorTable[0, 0].Value == (string)row.Cells[0].Value || (string)MinorTable[0, 0].Value == (string)row.Cells[1].Value)
                 {
-                    GetMinorTable(MinorTable);
+                    ClearMinorTable(MinorTable);
                 }
             }
             WindowPosition((string)row.Cells[0].Value, MainTable, neo4j, toolStripStatusLabel);
@@ -185,7 +185,7 @@ namespace ZenleTra
             neo4j.DeleteAllLinksWithOneNode(synonim2, toolStripStatusLabel);
             neo4j.CreateLink(synonim1, synonim2, "Синонимы", toolStripStatusLabel);
             WindowPosition(synonim1, MainTable, neo4j, toolStripStatusLabel);
-            GetMinorTable(MinorTable);
+            ClearMinorTable(MinorTable);
         }
 
         public static void RenameTerm(DataGridView MainTable, int Column, int Row, string oldElement, Neo4j.Neo4j neo4j, ToolStripStatusLabel toolStripStatusLabel)
@@ -244,7 +244,7 @@ namespace ZenleTra
             if (MinorTable.RowCount != 0)
             {
                 string minorTerm = (string)MinorTable[0, 0].Value;
-                GetMinorTable(MinorTable);
+                ClearMinorTable(MinorTable);
                 MinorTable.ColumnCount = 6;
                 MinorTable.Columns[0].HeaderText = "Понятия";
                 MinorTable.Columns[1].HeaderText = "Синонимы";
@@ -276,34 +276,34 @@ namespace ZenleTra
             }
         }
 
-        private static void GetMinorTable(DataGridView MinorTable)
+        private static void ClearMinorTable(DataGridView MinorTable)
         {
             MinorTable.Rows.Clear();
             MinorTable.Columns.Clear();
         }
         
-        private static int MinValueArray(DataGridViewSelectedCellCollection Elements)
+        private static int MinRowIndex(DataGridViewSelectedCellCollection Elements)
         {
-            List<int> xElementsY = new List<int>();
+            List<int> rowIndexes = new List<int>();
             foreach (DataGridViewCell i in Elements)
             {
-                xElementsY.Add(i.RowIndex);
+                rowIndexes.Add(i.RowIndex);
             }
-            return xElementsY.Min();
+            return rowIndexes.Min();
         }
 
         private static void MainTableClick(object sender, EventArgs e)
         {
             DataGridView table = (DataGridView)sender;
-            var currentRow = table.SelectedCells;
+            var selected = table.SelectedCells;
             for (int i = 0; i < table.Rows.Count; i++)
             {
-                if (table[0, currentRow[0].RowIndex].FormattedValue == table[0, i].FormattedValue)
+                if (table[0, selected[0].RowIndex].FormattedValue == table[0, i].FormattedValue)
                     table.Rows[i].Selected = true;
             }
         }
 
-        private static List<string>[] GetNecessaryTermsIn(AllTerms termOut, List<AllTerms> terms, List<Relationship> relation) //Здесь необходимые понятия, в которые входит данное
+        private static List<string>[] GetNecessaryTermsIn(AllTerms term, List<AllTerms> terms, List<Relationship> relation) //Здесь необходимые понятия, в которые входит данное
         {
             List<string>[] output = new List<string>[3];
             // 0 - список синонимов
@@ -313,7 +313,7 @@ namespace ZenleTra
             output[1] = new List<string>();
             output[2] = new List<string>();
             List<Relationship> relations = new List<Relationship>();
-            relations = relation.FindAll(x => x.endElement == termOut.id && x.type == "Синонимы");
+            relations = relation.FindAll(x => x.endElement == term.id && x.type == "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.startElement == x.id);
@@ -322,7 +322,7 @@ namespace ZenleTra
                     output[0].Add(j.name);
                 }
             }
-            relations = relation.FindAll(x => x.endElement == termOut.id && x.type != "Синонимы");
+            relations = relation.FindAll(x => x.endElement == term.id && x.type != "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.startElement == x.id);
@@ -335,7 +335,7 @@ namespace ZenleTra
             return output;
         }
 
-        private static List<string>[] GetNecessaryTermsOut(AllTerms termIn, List<AllTerms> terms, List<Relationship> relation) // Здесь необходимые понятия, в которые выходит данное
+        private static List<string>[] GetNecessaryTermsOut(AllTerms term, List<AllTerms> terms, List<Relationship> relation) // Здесь необходимые понятия, в которые выходит данное
         {
             List<string>[] output = new List<string>[3];
             // 0 - список синонимов
@@ -345,7 +345,7 @@ namespace ZenleTra
             output[1] = new List<string>();
             output[2] = new List<string>();
             List<Relationship> relations = new List<Relationship>();
-            relations = relation.FindAll(x => x.startElement == termIn.id && x.type == "Синонимы");
+            relations = relation.FindAll(x => x.startElement == term.id && x.type == "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.endElement == x.id);
@@ -354,7 +354,7 @@ namespace ZenleTra
                     output[0].Add(j.name);
                 }
             }
-            relations = relation.FindAll(x => x.startElement == termIn.id && x.type != "Синонимы");
+            relations = relation.FindAll(x => x.startElement == term.id && x.type != "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.endElement == x.id);
@@ -367,7 +367,7 @@ namespace ZenleTra
             return output;
         }
 
-        private static List<string>[] FullEmptyElements(List<string>[] Elements)
+        private static List<string>[] FillEmptyElements(List<string>[] Elements)
         {
             while (Elements[0].Count != Elements[1].Count)
             {
