@@ -109,7 +109,7 @@ namespace ZenleTra
         public static void DeleteTerms(DataGridView MainTable, DataGridView MinorTable, Neo4j.Neo4j neo4j, ToolStripStatusLabel toolStripStatusLabel)
         {
             DataGridViewSelectedCellCollection selected = MainTable.SelectedCells;
-            if (MessageBox.Show("Удалить " + "\"" + (string)selected[0].Value + "\"", "Удаление",
+            if (MessageBox.Show("Удалить " + "\"" + selected[0].Value + "\"", "Удаление",
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
                 neo4j.DeleteAllLinksWithOneNode((string)selected[0].Value, toolStripStatusLabel);
@@ -312,8 +312,7 @@ namespace ZenleTra
             output[0] = new List<string>();
             output[1] = new List<string>();
             output[2] = new List<string>();
-            List<Relationship> relations = new List<Relationship>();
-            relations = relation.FindAll(x => x.endElement == term.id && x.type == "Синонимы");
+            List<Relationship> relations = relation.FindAll(x => x.endElement == term.id && x.type == "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.startElement == x.id);
@@ -344,8 +343,7 @@ namespace ZenleTra
             output[0] = new List<string>();
             output[1] = new List<string>();
             output[2] = new List<string>();
-            List<Relationship> relations = new List<Relationship>();
-            relations = relation.FindAll(x => x.startElement == term.id && x.type == "Синонимы");
+            List<Relationship> relations = relation.FindAll(x => x.startElement == term.id && x.type == "Синонимы");
             foreach (Relationship i in relations)
             {
                 List<AllTerms> names = terms.FindAll(x => i.endElement == x.id);
