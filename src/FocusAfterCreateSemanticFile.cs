@@ -20,23 +20,23 @@ namespace ZenleTra
         {
             string[,] SF = GiveMeBlockStructureWithRemainElements.ReadInformFromSemanticFragmentTable(File);
 
-            int proneNumber = 1;
-            int temp = 0;
+            int number = 1;
+            int newRow = 0;
 
             // Each match records its row and restarts the scan from row 0 (i becomes -1, then 0)
             // to look for the next number. The scan ends when a number is absent. For titles СФ2,
             // СФ1 it returns 0, and if СФ1 is missing it also returns 0.
             for (int i = 0; i < SF.GetLength(0); i++)
             {
-                if ("СФ" + proneNumber.ToString() == SF[i, 2])
+                if ("СФ" + number.ToString() == SF[i, 2])
                 {
-                    temp = i;
+                    newRow = i;
                     i = -1;
-                    proneNumber++;
+                    number++;
                 }
             }
 
-            return temp;
+            return newRow;
         }
     }
 }
