@@ -48,7 +48,7 @@ namespace Neo4j
             return terms;
         }
 
-        public List<Relationship> MassiveRelationships()
+        public List<Relationship> FindAllRelationships()
         {
             List<Relationship> relationships = new List<Relationship>();
             try

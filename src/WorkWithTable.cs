@@ -26,7 +26,7 @@ namespace ZenleTra
             table.CellMouseUp += MainTableClick;//under Mono CellClick comes before the click selects the cell
 
             List<AllTerms> terms = neo4j.FindAllTerms(toolStripStatusLabel);
-            List<Relationship> relationship = neo4j.MassiveRelationships();
+            List<Relationship> relationship = neo4j.FindAllRelationships();
 
             List<string> ListNames = GetNamesTerms(terms);
             ListNames.Sort();
@@ -168,7 +168,7 @@ namespace ZenleTra
                 return;
 
             List<AllTerms> terms = neo4j.FindAllTerms(toolStripStatusLabel);
-            List<Relationship> relations = neo4j.MassiveRelationships();
+            List<Relationship> relations = neo4j.FindAllRelationships();
 
             List<string>[] ListTerms = GetNecessaryTermsOut(terms.Find(x => x.name == synonim2), terms, relations);
 
